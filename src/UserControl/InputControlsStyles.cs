@@ -20,7 +20,7 @@ namespace ZENLEREX.Win.UserControl.InputText
             if (_Styles == null)
             {
                 DataSet data = new DataSet();
-                data.ReadXml(Path.Combine(Path.GetDirectoryName(typeof(InputControlsStyles).Assembly.Location), "InputControlsStyles.xml"));
+                data.ReadXml(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "InputControlsStyles.xml"));
                 _Styles = data.Tables["Style"];
             }
             DataRow[] rows = Array.FindAll(_Styles.Select(), delegate(DataRow row)
