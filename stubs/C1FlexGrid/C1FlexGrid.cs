@@ -219,6 +219,14 @@ namespace C1.Win.C1FlexGrid
                 }
             }
         }
+        /// <summary>
+        /// 点击时取得焦点
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            this.Focus();
+            base.OnMouseDown(e);
+        }
         public void BeginInit()
         {
         }
