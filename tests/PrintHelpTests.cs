@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -113,7 +112,7 @@ namespace ZENLEREX.Client.Tests
         {
             Run(() => this.window.Show(),
                 top => top.Close(),
-                top => typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this.window, new object[] { new KeyEventArgs(Keys.F1) }),
+                top => PressKey(this.window, Keys.F1),
                 box => Assert.StartsWith("合并报表：", Message(box)));
         }
 

@@ -1,5 +1,4 @@
 using System.Data;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using ZENLEREX.Client.UR;
@@ -44,11 +43,6 @@ namespace ZENLEREX.Client.Tests
             Run(() => this.window.Show(), all);
         }
 
-        private void PressKey(Keys key)
-        {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this.window, new object[] { new KeyEventArgs(key) });
-        }
-
         private string Cell(int row, int col)
         {
             return (string)((GridInput)CommonFunction.FindControl(this.window, "gridInputAddRow"))[row, col];
@@ -73,7 +67,7 @@ namespace ZENLEREX.Client.Tests
         public void F6Saves()
         {
             Open("admin", "合并利润表", "2026-11",
-                top => PressKey(Keys.F6),
+                top => PressKey(this.window, Keys.F6),
                 box => Assert.Equal("保存完毕！", Message(box)),
                 top => Assert.Equal("620.00", Stored("合并利润表", "2026-11")["CData"]));
         }
@@ -123,7 +117,7 @@ namespace ZENLEREX.Client.Tests
             Open("zhang", "合并利润表", "2026-11",
                 top => Click(this.window, "SaveButton"),
                 box => Assert.Equal("您没有此项操作的权限（UR_ReportCombine_Edit）！", Message(box)),
-                top => PressKey(Keys.F6),
+                top => PressKey(this.window, Keys.F6),
                 box => Assert.Equal("您没有此项操作的权限（UR_ReportCombine_Edit）！", Message(box)),
                 top => Assert.Equal("600.00", Stored("合并利润表", "2026-11")["CData"]));
         }

@@ -108,6 +108,14 @@ namespace ZENLEREX.Client.Tests
                     typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.toolBarBase, new object[] { new ToolBarButtonClickEventArgs(button) });
         }
 
+        /// <summary>
+        /// 窗体收到按键（KeyDown）
+        /// </summary>
+        public static void PressKey(Form window, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { new KeyEventArgs(key) });
+        }
+
         public static string Field(Form window, string Name)
         {
             return CommonFunction.FindControl(window, Name).Text;
