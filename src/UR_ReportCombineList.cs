@@ -444,19 +444,28 @@ namespace ZENLEREX.Client.UR
                 gridInputAddRow.GridDataSource = ReturnData.Tables["ReturnTable"];
                 if (ReturnData.Tables["ReturnTable"].Rows.Count <= 0) return;
                 // The server can send the text "null" for an empty field, so it counts as empty.
-                // The fields are only overwritten when a value comes back; otherwise they keep
-                // what they held before.
+                // A report with no stored preparer shows the current user, as at start, and one
+                // with no approver clears the approver fields, so nothing of the previous report
+                // stays.
                 if (ReturnData.Tables["ReturnTable"].Rows[0]["Maker"].ToString().Trim() != "null" && ReturnData.Tables["ReturnTable"].Rows[0]["Maker"].ToString().Trim() != "")
                 {
                     ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "Maker")).TextBoxText = ReturnData.Tables["ReturnTable"].Rows[0]["Maker"].ToString().Trim();
                     ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "MakerName")).TextBoxText = ReturnData.Tables["ReturnTable"].Rows[0]["MakerName"].ToString().Trim();
                     ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "MakeDate")).TextBoxText = ReturnData.Tables["ReturnTable"].Rows[0]["MakeDate"].ToString().Trim();
                 }
+                else
+                    SetMake();
                 if (ReturnData.Tables["ReturnTable"].Rows[0]["Checker"].ToString().Trim() != "null" && ReturnData.Tables["ReturnTable"].Rows[0]["Checker"].ToString().Trim() != "")
                 {
                     ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "Checker")).TextBoxText = ReturnData.Tables["ReturnTable"].Rows[0]["Checker"].ToString().Trim();
                     ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "CheckerName")).TextBoxText = ReturnData.Tables["ReturnTable"].Rows[0]["CheckerName"].ToString().Trim();
                     ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "CheckDate")).TextBoxText = ReturnData.Tables["ReturnTable"].Rows[0]["CheckDate"].ToString().Trim();
+                }
+                else
+                {
+                    ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "Checker")).TextBoxText = "";
+                    ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "CheckerName")).TextBoxText = "";
+                    ((ZENLEREX.Win.UserControl.MyInputText)CommonFunction.FindControl(this, "CheckDate")).TextBoxText = "";
                 }
                 this.ToolStateData();
             }

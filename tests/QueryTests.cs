@@ -85,6 +85,14 @@ namespace ZENLEREX.Client.Tests
                     Assert.Equal("2026-11-05 09:30:00", Field(window, "MakeDate"));
                     Assert.Equal("管理员", Field(window, "CheckerName"));
                     Assert.False(window.toolBarBase.Buttons[5].Enabled || window.toolBarBase.Buttons[6].Enabled);
+                    Click(window, "QueryButton");
+                },
+                top => Query(top, "合并资产负债表", "2026-11", "01"),
+                top =>
+                {
+                    Assert.Equal(StaticVariable.NewDateTime.ToString(), Field(window, "MakeDate"));
+                    Assert.Equal("", Field(window, "CheckerName"));
+                    Assert.True(window.toolBarBase.Buttons[5].Enabled && window.toolBarBase.Buttons[6].Enabled);
                 });
         }
 
