@@ -20,7 +20,7 @@ namespace ZENLEREX.Client.UR
         {
             get
             {
-                return this._ReportName;;
+                return this._ReportName;
             }
             set
             {
@@ -36,7 +36,7 @@ namespace ZENLEREX.Client.UR
         {
             get
             {
-                return this._KjYearPeriod;;
+                return this._KjYearPeriod;
             }
             set
             {
@@ -53,7 +53,7 @@ namespace ZENLEREX.Client.UR
         {
             get
             {
-                return this._ReportType;;
+                return this._ReportType;
             }
             set
             {
