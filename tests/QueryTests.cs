@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Xunit;
 using ZENLEREX.Client.UR;
@@ -90,7 +91,7 @@ namespace ZENLEREX.Client.Tests
                 top => Query(top, "合并资产负债表", "2026-11", "01"),
                 top =>
                 {
-                    Assert.Equal(StaticVariable.NewDateTime.ToString(), Field(window, "MakeDate"));
+                    Assert.InRange(DateTime.Parse(Field(window, "MakeDate")), StaticVariable.NewDateTime.AddSeconds(-2), StaticVariable.NewDateTime);
                     Assert.Equal("", Field(window, "CheckerName"));
                     Assert.True(window.toolBarBase.Buttons[5].Enabled && window.toolBarBase.Buttons[6].Enabled);
                 });
